@@ -96,9 +96,9 @@ namespace Ixlelin.UserPanel
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "PMT_CODE";
 
                     _UID02127AV.ZZPanels["UID02127A", "lookup"] = _UID02127AV.ZZLookup;
-                    // The column panel value is set to the lookup text here, not to a column name,
-                    // while LOOKUP_COLUMN_NAME above falls back to PMT_CODE.
-                    _UID02127AV.ZZPanels["UID02127A", "column"] = _UID02127AV.ZZLookup;
+                    // With no column chosen the lookup searches PMT_CODE, and the panel keeps that
+                    // column for ACTIVETAB.
+                    _UID02127AV.ZZPanels["UID02127A", "column"] = "PMT_CODE";
                 }
             }
             else if (cDefined_Code == "PICKUP")

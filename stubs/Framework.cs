@@ -82,11 +82,14 @@ namespace Ixlelin.Framework.Util
         }
 
         /// <summary>
-        /// The database file named by the DbName setting of web.config.
+        /// The database file named by the DbName setting of the application folder's web.config.
         /// </summary>
         public static string DbName()
         {
-            return ConfigurationManager.AppSettings["DbName"] ?? "";
+            ExeConfigurationFileMap map = new ExeConfigurationFileMap();
+            map.ExeConfigFilename = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web.config");
+            KeyValueConfigurationElement setting = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None).AppSettings.Settings["DbName"];
+            return setting == null ? "" : setting.Value;
         }
     }
 

@@ -12,6 +12,7 @@ namespace Ixlelin.UserPanel.Tests
         public static string Create(string path)
         {
             path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, path);
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
             File.Delete(path);
             Execute(path, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UID02127A.sql")));
             return path;
