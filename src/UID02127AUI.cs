@@ -294,7 +294,8 @@ namespace Ixlelin.UserPanel
             }
             catch (LogisticException aLogisticException)
             {
-                // Business exceptions reach the view; other exceptions are only traced.
+                // Business exceptions reach the view as they are; other exceptions reach it as an
+                // exception of the screen, so that the user learns the event failed.
                 _UID02127AV.Exceptions.Add(aLogisticException);
                 ZZTrace.Error(ZFILE_NAME, aLogisticException);
                 // A failed rollback is only traced so that finally still closes the transaction.
@@ -303,6 +304,7 @@ namespace Ixlelin.UserPanel
             }
             catch (Exception x)
             {
+                _UID02127AV.Exceptions.Add(new LogisticException("UID02127A", x.Message, ""));
                 ZZTrace.Error(ZFILE_NAME, x);
                 try { base.Trans.RollBack(); }
                 catch (Exception) { /* Intentionally */ }

@@ -433,6 +433,8 @@ namespace Ixlelin.UserPanel {
             zzbtns1.DATA_STATUS_CODE = this._UID02127AEntity.DATA_STATUS_CODE;
             zzbtns1.Process();
             this.oWindow.AddToolBar(this.objWebBTNS);
+            this.oWindow.AddToolBar(zzbtns.XWebBTNS);
+            this.oWindow.AddToolBar(zzbtns1.XWebBTNS);
             this.objPMTCDTM_USTAGE_CODE.Text = this.ZZVIEW_STAGEU_CODE;
             // The view status and stage are written back into the status data so they carry over
             // to the next request.

@@ -199,14 +199,21 @@ namespace Ixlelin.Framework.UI
     }
 
     /// <summary>
-    /// Plain stand-in of the other button sets: the screen hands them to nothing.
+    /// The buttons of class BTN_CLASS_CODE (table ZZBTNS) in each set of BTNS_CODE, separated by
+    /// ';', that show for a record in DATA_STATUS_CODE.
     /// </summary>
     public class ZZBTNS : dbToolbar
     {
         public string BTN_CLASS_CODE { get; set; }
         public string VIEW_STAGEU_CODE { get; set; }
 
-        public override void Process() { }
+        public override void Process()
+        {
+            foreach (string code in BTNS_CODE.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (VContexts row in Trans.Rows("SELECT CAPTION, EVENTS, EVENT_STATUS FROM ZZBTNS WHERE BTNS_CODE=? AND BTN_CLASS_CODE=?"
+                    + " AND DATA_STATUS_CODE IN ('', ?) ORDER BY ORDINAL", code, BTN_CLASS_CODE, DATA_STATUS_CODE))
+                    XWebBTNS.Add(row["CAPTION"], row["EVENTS"], row["EVENT_STATUS"]);
+        }
     }
 
     /// <summary>

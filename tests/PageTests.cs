@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
+using Mono.Data.Sqlite;
 using Xunit;
 
 namespace Ixlelin.UserPanel.Tests
@@ -91,6 +92,21 @@ namespace Ixlelin.UserPanel.Tests
         }
 
         [Fact]
+        public void SaveNewWhileAnotherUserSavesShowsTheFailure()
+        {
+            using (SqliteConnection other = new SqliteConnection("Data Source=" + _Path))
+            using (SqliteCommand cmd = other.CreateCommand())
+            {
+                other.Open();
+                cmd.CommandText = "BEGIN IMMEDIATE";   // the page waits 30 seconds for this lock, then fails
+                cmd.ExecuteNonQuery();
+                string html = Post("ADDNEW", "VIEW", "ZZVIEW_STATUS_CODE=ADDNEW&Txt_PMTCDTM_PMT_CODE=N30&Txt_PMTCDTM_PMT_NAME01=Net");
+                Assert.Contains("<li>UID02127A: The database file is locked", html);
+            }
+            Assert.Equal(0L, Db.Execute(_Path, "SELECT COUNT(*) FROM PMTCDTM"));
+        }
+
+        [Fact]
         public void EditThenSaveChangesStoresTheChange()
         {
             Add("A");
@@ -150,6 +166,16 @@ namespace Ixlelin.UserPanel.Tests
         {
             Db.Execute(_Path, "INSERT INTO ZZCDF (UID_CODE, CDF_CODE, CDF_NAME01, ORDINAL) VALUES ('UID02127A', 'REGION', 'Region', 104000)");
             Assert.Contains("<tr><td>Region</td><td><input name=\"Txt_CDF_REGION\"", Page("ZZLiveBlock=ANN"));
+        }
+
+        [Fact]
+        public void FunctionAndPrintButtonsShow()
+        {
+            Db.Execute(_Path, "INSERT INTO ZZBTNS (BTNS_CODE, BTN_CLASS_CODE, CAPTION, EVENTS) VALUES ('UID02127A_FUNS', 'FUNS', 'Files', 'VFS'),"
+                + " ('ADVANCE', 'PRINT', 'Print', 'PRINT;LIST')");
+            string html = Page("ZZLiveBlock=ANN");
+            Assert.Contains(">Cancel</button><button type=\"submit\" formaction=\"?ZZEventArgs=VFS&amp;ZZEventStatus=VIEW&amp;ZZEventOpts=\">Files</button>"
+                + "<button type=\"submit\" formaction=\"?ZZEventArgs=PRINT%3bLIST&amp;ZZEventStatus=VIEW&amp;ZZEventOpts=\">Print</button>", html);
         }
 
         [Fact]
