@@ -83,14 +83,13 @@ CREATE TABLE ZZCDF (
     PRIMARY KEY (UID_CODE, CDF_CODE)
 );
 
--- Function (FUNS) and print (PRINT) buttons by button set: the event that a button posts, the view
--- status that it asks for, and the record status that it shows for ('' for any).
+-- Function (FUNS) and print (PRINT) buttons by button set: the event that a button posts and the
+-- view status that it asks for.
 CREATE TABLE ZZBTNS (
     BTNS_CODE VARCHAR(40) NOT NULL,
     BTN_CLASS_CODE VARCHAR(20) NOT NULL,
     CAPTION TEXT NOT NULL,
     EVENTS TEXT NOT NULL,
     EVENT_STATUS VARCHAR(20) NOT NULL DEFAULT 'VIEW',
-    DATA_STATUS_CODE VARCHAR(20) NOT NULL DEFAULT '',
     ORDINAL INT NOT NULL DEFAULT 0
 );

@@ -200,7 +200,7 @@ namespace Ixlelin.Framework.UI
 
     /// <summary>
     /// The buttons of class BTN_CLASS_CODE (table ZZBTNS) in each set of BTNS_CODE, separated by
-    /// ';', that show for a record in DATA_STATUS_CODE.
+    /// ';'.
     /// </summary>
     public class ZZBTNS : dbToolbar
     {
@@ -211,7 +211,7 @@ namespace Ixlelin.Framework.UI
         {
             foreach (string code in BTNS_CODE.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                 foreach (VContexts row in Trans.Rows("SELECT CAPTION, EVENTS, EVENT_STATUS FROM ZZBTNS WHERE BTNS_CODE=? AND BTN_CLASS_CODE=?"
-                    + " AND DATA_STATUS_CODE IN ('', ?) ORDER BY ORDINAL", code, BTN_CLASS_CODE, DATA_STATUS_CODE))
+                    + " ORDER BY ORDINAL", code, BTN_CLASS_CODE))
                     XWebBTNS.Add(row["CAPTION"], row["EVENTS"], row["EVENT_STATUS"]);
         }
     }
